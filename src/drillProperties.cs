@@ -31,8 +31,7 @@ public class drillProperties : MonoBehaviour
         // Counts the battery as inserted only when parented directly to the drill frame.
         if (battery.battery.transform.parent == battery.drillFrame.transform) { battery_inserted = true; } else { battery_inserted = false; }
         if (drill.newDrillBitInserted) { drillbit_functioning = true; } else { drillbit_functioning = false; }
-        // Tests whether the casing_closed object reference is set, not whether the casing is shut.
-        if (drill.casing_closed) { drillbit_secured = true; } else { drillbit_secured = false; }
+        if (drill.casing_closed.activeSelf) { drillbit_secured = true; } else { drillbit_secured = false; }
     }
 
     /// <summary>

@@ -106,7 +106,7 @@ public class outsideHost : MonoBehaviour
         viewingcredits = true;
         ui_subcredits.SetActive(true);
         yield return new WaitForSeconds(40f);
-        SceneManager.LoadScene("menu2");
+        SceneManager.LoadScene("menu 2");
     }
 
     IEnumerator ViewingNote()

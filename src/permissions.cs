@@ -19,7 +19,7 @@ public class permissions : MonoBehaviour
     {
         playerController.enabled = false;
         mouseLookScript.playerCanLookAround = false;
-        footstepScript.footstepsEnabled = true;
+        footstepScript.footstepsEnabled = false;
     }
     //enabling player except for character controller
     public void enablePlayerExceptController()
