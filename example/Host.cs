@@ -109,8 +109,8 @@ public static class Host
     /// <summary>What the inspector or a UI slider does: sets a public field of a component on NAME.</summary>
     static void Set(string arg)
     {
-        int space = arg.LastIndexOf(' '), dot = arg.LastIndexOf('.', space);
-        GameObject target = space > 0 && dot > 0 ? Named(arg.Substring(0, dot)) : null;
+        int dot = arg.IndexOf('.'), space = arg.IndexOf(' ', dot + 1);
+        GameObject target = dot > 0 && space > 0 ? Named(arg.Substring(0, dot)) : null;
         if (target == null) return;
         string fieldName = arg.Substring(dot + 1, space - dot - 1);
         foreach (Component component in target.GetComponents())

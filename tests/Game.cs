@@ -72,7 +72,7 @@ public static class Game
         Assert.Contains("layer one finished!!!", log);
     }
 
-    /// <summary>From layer one's finish: the click, the five confirmations, diagnostics and layer two's start.</summary>
+    /// <summary>From layer one's finish: the click, the five confirmations, diagnostics and the click that starts layer two.</summary>
     public static void StartLayerTwo()
     {
         Run("wait 0.6", "look keyboard");
@@ -80,6 +80,6 @@ public static class Game
         {
             Run("click", "wait 0.1");
         }
-        Run("wait 4.6", "click", "wait 3.5");
+        Run("wait 4.6", "click");
     }
 }

@@ -179,6 +179,7 @@ public class WorkshopTests
 
         Game.Run("look drillkey1", "click", "wait 1.1", "look trig_keyintake", "click", "wait 1.1");
         Assert.True(Drill.casingOpen);
+        Assert.False(Game.One<drillProperties>().drillbit_secured);
         Assert.False(Drill.drillBitInside);
         Assert.True(Game.Printed("sound: speaker_drillbitdrop"));
         Game.Run("look pickup_drillbit", "click", "wait 1.1", "look trig_drillbitintake", "click");
