@@ -33,7 +33,7 @@ public static class Game
         Run("wait 3.1", "key space", "wait 4", "wait 3.1");
         Run(Enumerable.Repeat("key space", 13).ToArray());
         Run("wait 3");
-        Assert.Equal("main", EngineHost.sceneName);
+        Assert.Equal("main", Game.Scene);
     }
 
     /// <summary>The fresh start's release, the walk in through the crosshair and hint triggers, the hint closed.</summary>
@@ -45,6 +45,8 @@ public static class Game
     public static T Get<T>(string name) => Obj(name).GetComponent<T>();
     public static T One<T>() => EngineHost.objects.Select(o => o.GetComponent<T>()).First(c => c != null);
     public static bool Printed(string line) => log.Contains(line);
+    /// <summary>The scene loaded last.</summary>
+    public static string Scene => log.Last(line => line.StartsWith("scene: ")).Substring(7);
     public static Vector3 At(string name) => Obj(name).transform.position;
 
     // The workshop's rounds, as a player plays them.

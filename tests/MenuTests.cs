@@ -19,9 +19,9 @@ public class MenuTests
         Assert.True(Game.Printed("sound: speaker_startgame"));
         Assert.False(Game.Get<AudioSource>("speaker_music").isPlaying);
         Game.Run("wait 3.9");
-        Assert.Equal("menu", EngineHost.sceneName);
+        Assert.Equal("menu", Game.Scene);
         Game.Run("wait 0.2");
-        Assert.Equal("intro", EngineHost.sceneName);
+        Assert.Equal("intro", Game.Scene);
         Assert.Equal(0, PlayerPrefs.GetInt("from checkpoint"));
         Assert.Equal(1, PlayerPrefs.GetInt("show drop hint"));
     }
@@ -66,9 +66,9 @@ public class MenuTests
         Assert.True(Game.Printed("sound: speaker_entry sound_entry1"));
         Assert.False(intro.speaker_ambience.isPlaying);
         Game.Run("wait 2.9");
-        Assert.Equal("intro", EngineHost.sceneName);
+        Assert.Equal("intro", Game.Scene);
         Game.Run("wait 0.2");
-        Assert.Equal("main", EngineHost.sceneName);
+        Assert.Equal("main", Game.Scene);
     }
 
     [Fact]
@@ -77,7 +77,7 @@ public class MenuTests
         Game.Start("death");
         Game.Run("key space");
         Assert.Equal(1, PlayerPrefs.GetInt("from checkpoint"));
-        Assert.Equal("main", EngineHost.sceneName);
+        Assert.Equal("main", Game.Scene);
         Game.Run("wait 0.1");
         Assert.Equal(Game.At("pos_checkpointspawn"), Game.At("player"));
     }

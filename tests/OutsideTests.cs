@@ -57,9 +57,9 @@ public class OutsideTests
         Assert.True(Game.Get<AudioSource>("speaker_credits").isPlaying);
         Assert.True(Game.Obj("ui_subcredits").activeSelf);
         Game.Run("wait 39.9");
-        Assert.Equal("outside", EngineHost.sceneName);
+        Assert.Equal("outside", Game.Scene);
         Game.Run("wait 0.2");
-        Assert.Equal("menu 2", EngineHost.sceneName);
+        Assert.Equal("menu 2", Game.Scene);
     }
 
     [Fact]
@@ -67,10 +67,10 @@ public class OutsideTests
     {
         Game.Start("outside");
         Game.Run("wait 4.7", "look note", "click", "wait 1.1", "key space", "wait 5", "key escape");
-        Assert.Equal("outside", EngineHost.sceneName);
+        Assert.Equal("outside", Game.Scene);
         Game.Run("wait 20", "key escape");
-        Assert.Equal("outside", EngineHost.sceneName);
+        Assert.Equal("outside", Game.Scene);
         Game.Run("wait 6", "key escape");
-        Assert.Equal("menu 2", EngineHost.sceneName);
+        Assert.Equal("menu 2", Game.Scene);
     }
 }

@@ -186,10 +186,10 @@ public class TerminalTests
         Assert.Equal("1", Game.Get<TMP_Text>("valueText").text);
         Assert.Equal("MINUTE", Game.Get<TMP_Text>("minutesText").text);
         Game.Run("wait 37.5");
-        Assert.Equal("main", EngineHost.sceneName);
+        Assert.Equal("main", Game.Scene);
         Game.Run("wait 1");
         Assert.True(Game.Printed("time is up"));
-        Assert.Equal("death", EngineHost.sceneName);
+        Assert.Equal("death", Game.Scene);
     }
 
     [Fact]
@@ -209,10 +209,10 @@ public class TerminalTests
         Game.Click("keyboard");
         Assert.False(Game.One<timer>().on);
         Game.Run("wait 3.5");
-        Assert.Equal("main", EngineHost.sceneName);
+        Assert.Equal("main", Game.Scene);
         Game.Run("wait 1.5");
         Assert.True(Game.Printed("layer two finished!!!"));
-        Assert.Equal("outside", EngineHost.sceneName);
+        Assert.Equal("outside", Game.Scene);
     }
 
     [Fact]
@@ -220,7 +220,7 @@ public class TerminalTests
     {
         Game.Start("death");
         Game.Run("key space", "wait 0.1");
-        Assert.True(Game.Get<Animator>("anim").GetBool("toolbox opening"));
+        Assert.Equal(true, Game.Get<Animator>("anim").parameters["toolbox opening"]);
         Assert.False(Game.Printed("sound: speaker_lid"));
         Assert.False(Computer.speaker_terminal.isPlaying);
         Assert.False(Game.Obj("trig_hint").activeSelf);

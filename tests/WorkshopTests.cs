@@ -64,7 +64,7 @@ public class WorkshopTests
         Assert.True(Game.Printed("sound: speaker_latch2"));
         Game.Run("wait 0.1");
         Game.Click("trig_lid");
-        Assert.True(Game.One<toolboxScript>().anim.GetBool("toolbox opening"));
+        Assert.Equal(true, Game.One<toolboxScript>().anim.parameters["toolbox opening"]);
         Assert.True(Game.Printed("sound: speaker_lid"));
     }
 
@@ -77,7 +77,7 @@ public class WorkshopTests
         Assert.False(pickup.enabled);
         Game.Click("knob");
         Assert.True(viceScript.open);
-        Assert.True(viceScript.anim.GetBool("open"));
+        Assert.Equal(true, viceScript.anim.parameters["open"]);
         Assert.True(Game.Printed("sound: speaker_vice sound_squeak1"));
         Game.Run("wait 0.1");
         Assert.True(pickup.enabled);

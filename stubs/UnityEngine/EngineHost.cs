@@ -19,7 +19,6 @@ namespace UnityEngine
         public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         public static Action<string> Log = Console.WriteLine;
         public static bool quit;
-        public static string sceneName;
 
         internal static readonly List<GameObject> destroyed = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
@@ -45,7 +44,6 @@ namespace UnityEngine
             Cursor.lockState = CursorLockMode.None;
             quit = false;
             pendingScene = null;
-            sceneName = null;
         }
 
         public static void LoadScene(string name)
@@ -59,7 +57,6 @@ namespace UnityEngine
             coroutines.Clear();
             contacts.Clear();
             Changed();
-            sceneName = name;
             Log("scene: " + name);
             scenes[name]();
         }

@@ -13,21 +13,15 @@ namespace UnityEngine
         public virtual string name { get => objectName; set => objectName = value; }
 
         /// <summary>Clones the object with its components and children, as a root named "NAME(Clone)".</summary>
-        public static T Instantiate<T>(T original) where T : Object
+        public static GameObject Instantiate(GameObject original)
         {
-            GameObject source = original as GameObject ?? (original as Component).gameObject;
-            GameObject copy = source.Clone(null);
-            copy.name = source.name + "(Clone)";
-            return original is GameObject ? copy as T : copy.GetComponent(original.GetType()) as T;
+            GameObject copy = original.Clone(null);
+            copy.name = original.name + "(Clone)";
+            return copy;
         }
 
         /// <summary>Removes the object at the end of the frame.</summary>
-        public static void Destroy(Object obj)
-        {
-            if (obj != null) EngineHost.destroyed.Add(obj as GameObject ?? (obj as Component).gameObject);
-        }
-
-        public override string ToString() => name;
+        public static void Destroy(GameObject obj) => EngineHost.destroyed.Add(obj);
     }
 
     public sealed class GameObject : Object
@@ -95,7 +89,7 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        public string tag => gameObject.tag;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         internal object MemberwiseCopy() => MemberwiseClone();
@@ -185,7 +179,6 @@ namespace UnityEngine
 
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 right => rotation * Vector3.right;
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
         /// <summary>Turns about the object's own axes.</summary>
