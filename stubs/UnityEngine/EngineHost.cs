@@ -61,11 +61,7 @@ namespace UnityEngine
             scenes[name]();
         }
 
-        internal static void RequestScene(string name)
-        {
-            if (scenes.ContainsKey(name)) pendingScene = name;
-            else Log("error: Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
-        }
+        internal static void RequestScene(string name) => pendingScene = name;
 
         /// <summary>Start, Update, coroutines, LateUpdate, trigger contacts, then a requested load.</summary>
         public static void Frame()
