@@ -24,14 +24,13 @@ public class drillMovement : MonoBehaviour
     }
 
     /// <summary>
-    /// Moves straight down with no clamp; exact vector equality with pos_home is unlikely, so it
-    /// can pass the target and keep going.
+    /// Moves straight down at velocity and stops at pos_home's height.
     /// </summary>
     void GoToStart()
     {
-        if (drillhead.transform.position != pos_home.transform.position)
+        if (drillhead.transform.position.y > pos_home.transform.position.y)
         {
-            drillhead.transform.position += Vector3.down * Time.deltaTime * velocity;
+            drillhead.transform.position += Vector3.down * Mathf.Clamp(Time.deltaTime * velocity, 0, drillhead.transform.position.y - pos_home.transform.position.y);
         }
     }
 

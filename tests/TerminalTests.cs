@@ -282,6 +282,8 @@ public class TerminalTests
         Assert.Equal(Game.At("pos_topright"), Game.At("drillhead"));
         Game.Run("set drillMovement.active_topright false", "set drillMovement.goingToStart true", "wait 1");
         Assert.Equal(Game.At("pos_topright").y - 0.5f, Game.At("drillhead").y, 3);
+        Game.Run("wait 4");
+        Assert.Equal(Game.At("pos_home").y, Game.At("drillhead").y, 3);
     }
 
     [Fact]
