@@ -58,8 +58,8 @@ public class decalShooter : MonoBehaviour
 
     void CheckIfDrilling()
     {
-        // This throws until the ray has hit something once, since hitObject starts null.
-        if(hitObject.name == "decal_spawned")
+        // hitObject is null until the ray first hits, and again after its mark is replaced.
+        if(hitObject != null && hitObject.name == "decal_spawned")
         {
             goingOverDrilledPart = true;
         }
@@ -75,7 +75,7 @@ public class decalShooter : MonoBehaviour
         {
             // Skipping hits named "decal_spawned" keeps a spot from getting a second first-layer
             // decal.
-            if(hitObject.name != "decal_spawned")
+            if(hitObject != null && hitObject.name != "decal_spawned")
             {
 
                 GameObject newdecal = Instantiate(decal);
@@ -91,7 +91,7 @@ public class decalShooter : MonoBehaviour
         }
         else if (computer.drillingLayerTwo)
         {
-            if (hitObject.name == "decal_spawned")
+            if (hitObject != null && hitObject.name == "decal_spawned")
             {
                 print("replacing");
 
@@ -105,6 +105,7 @@ public class decalShooter : MonoBehaviour
                 newdecal.transform.position = new Vector3(newdecal.transform.position.x, newdecal.transform.position.y, newdecal.transform.position.z + 0.0025f);
 
                 Destroy(destroyObject);
+                hitObject = null;
             }
         }
     }
