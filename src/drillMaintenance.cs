@@ -305,6 +305,7 @@ public class drillMaintenance : MonoBehaviour
     public IEnumerator RemoveDrillKey()
     {
         speaker_keyhole.PlayOneShot(sound_removedrillkey);
+        playerCanRemoveDrillKey = false;
         casingOpen = false;
         object_keyInDrill.SetActive(false);
         keyInDrill = false;
