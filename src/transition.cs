@@ -110,10 +110,6 @@ public class transition : MonoBehaviour
         }
         else //if I DO want to fade to white
         {
-            // This replaces transitionSpeed for the rest of the object's life, so later black and
-            // opaque fades also run at the white speed.
-            transitionSpeed = transitionSpeed_white; //assign transitionSpeed_white value to transitionSpeed
-
             if (color.a < 1) //if color.a is less than 1
             {
                 //set the color to white
@@ -122,7 +118,7 @@ public class transition : MonoBehaviour
                 color.b  = 255;
 
                 //change the alpha value at speed = transitionSpeed_white
-                color.a += Time.deltaTime * transitionSpeed;
+                color.a += Time.deltaTime * transitionSpeed_white;
             }
         }
     }
@@ -148,8 +144,8 @@ public class transition : MonoBehaviour
                 color.g  = 255;
                 color.b  = 255;
 
-                //change the alpha value at speed = transitionSpeed * -1
-                color.a += Time.deltaTime * transitionSpeed * -1;
+                //change the alpha value at speed = transitionSpeed_white * -1
+                color.a += Time.deltaTime * transitionSpeed_white * -1;
             }
         }
     }
