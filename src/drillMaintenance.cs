@@ -363,7 +363,7 @@ public class drillMaintenance : MonoBehaviour
     /// </summary>
     IEnumerator Screwing1()
     {
-        // Screw 1 also blocks the latch during its turn; Screwing2 does not.
+        // Each screw blocks the latch during its turn.
         playerCanUseLatch = false;
         playerCanScrew = false;
         if (screw1_open)
@@ -397,6 +397,7 @@ public class drillMaintenance : MonoBehaviour
     }
     IEnumerator Screwing2()
     {
+        playerCanUseLatch = false;
         playerCanScrew = false; 
         if (screw2_open)
         {
@@ -410,6 +411,7 @@ public class drillMaintenance : MonoBehaviour
             screwdriver2.GetComponent<MeshRenderer>().enabled = false;
             screw2_open = false;
             playerCanScrew = true;
+            playerCanUseLatch = true;
          
         }
         else if (!screw2_open)
@@ -424,6 +426,7 @@ public class drillMaintenance : MonoBehaviour
             screwdriver2.GetComponent<MeshRenderer>().enabled = false;
             screw2_open = true;
             playerCanScrew = true;
+            playerCanUseLatch = true;
         
         }
 
