@@ -199,22 +199,21 @@ public class drillMaintenance : MonoBehaviour
 
         if (oilCap_open == true)
         {
-            // Passes quaternion x and z components (not Euler angles) as angles; only the y value
-            // of 120 or 0 sets the visible cap turn.
-            oilCap.transform.localRotation = Quaternion.Euler(oilCap.transform.localRotation.x, 120, oilCap.transform.localRotation.z);
+            // Keeps the cap's tilt about x and z; the y value of 120 or 0 sets the visible cap turn.
+            oilCap.transform.localRotation = Quaternion.Euler(oilCap.transform.localEulerAngles.x, 120, oilCap.transform.localEulerAngles.z);
         }
         else
         {
-            oilCap.transform.localRotation = Quaternion.Euler(oilCap.transform.localRotation.x, 0, oilCap.transform.localRotation.z);
+            oilCap.transform.localRotation = Quaternion.Euler(oilCap.transform.localEulerAngles.x, 0, oilCap.transform.localEulerAngles.z);
         }
 
         if (coolantCap_open == true)
         {
-            coolantCap.transform.localRotation = Quaternion.Euler(coolantCap.transform.localRotation.x, 120, coolantCap.transform.localRotation.z);
+            coolantCap.transform.localRotation = Quaternion.Euler(coolantCap.transform.localEulerAngles.x, 120, coolantCap.transform.localEulerAngles.z);
         }
         else
         {
-            coolantCap.transform.localRotation = Quaternion.Euler(coolantCap.transform.localRotation.x, 0, coolantCap.transform.localRotation.z);
+            coolantCap.transform.localRotation = Quaternion.Euler(coolantCap.transform.localEulerAngles.x, 0, coolantCap.transform.localEulerAngles.z);
         }
         // The fluid objects show only at exactly level 1.
         if(oilLevel == 1) { obj_oil.SetActive(true); } else { obj_oil.SetActive(false); }

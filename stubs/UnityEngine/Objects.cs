@@ -177,6 +177,29 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>The local rotation as degrees about x, y and z (0 to 360), which Quaternion.Euler turns back
+        /// into it; where x is ±90, z is 0.</summary>
+        public Vector3 localEulerAngles
+        {
+            get
+            {
+                Quaternion q = localRotation;
+                double sinX = Math.Clamp(2 * (q.w * q.x - q.y * q.z), -1, 1), y, z = 0;
+                if (Math.Abs(sinX) < 0.99999)
+                {
+                    y = Math.Atan2(2 * (q.x * q.z + q.w * q.y), 1 - 2 * (q.x * q.x + q.y * q.y));
+                    z = Math.Atan2(2 * (q.x * q.y + q.w * q.z), 1 - 2 * (q.x * q.x + q.z * q.z));
+                }
+                else
+                {
+                    y = Math.Atan2(2 * (q.w * q.y - q.x * q.z), 1 - 2 * (q.y * q.y + q.z * q.z));
+                }
+                return new Vector3(Degrees(Math.Asin(sinX)), Degrees(y), Degrees(z));
+            }
+        }
+
+        static float Degrees(double radians) => (float)((radians * 180 / Math.PI + 360) % 360);
+
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 right => rotation * Vector3.right;
         public Transform GetChild(int index) => children[index];
