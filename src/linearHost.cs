@@ -35,9 +35,6 @@ public class linearHost : MonoBehaviour
     {
         if(viewing && Input.GetKeyDown(KeyCode.Space))
         {
-            PlayerMovement playerScript = GameObject.Find("player").GetComponent<PlayerMovement>();
-            float savSpeed = playerScript.speed; playerScript.speed = 0; playerScript.speed = savSpeed;
-
             hintParent.SetActive(false);
             Time.timeScale = 1;
             viewing = false;
