@@ -41,7 +41,7 @@ public class batteryCharger : MonoBehaviour
     /// <summary>
     /// Never set false, so chargingLoop keeps running for the lifetime of this object.
     /// </summary>
-    bool bagel = true;
+    bool looping = true;
     public bool batteryInside;
 
     public TMP_Text text_percentage;
@@ -161,7 +161,7 @@ public class batteryCharger : MonoBehaviour
     /// </summary>
     IEnumerator chargingLoop()
     {
-        while(bagel == true)
+        while(looping == true)
         {   
             if(charging == true && batteryInside == true && machineOn == true && batteryValue < 100)
             {
